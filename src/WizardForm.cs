@@ -181,12 +181,15 @@ namespace AllaTra
         private bool SaveSettings()
         {
             // Note: this may throw UnauthorizedAccessException or NotSupportedException
-            // e.g. if prefs.xml isn't writable under SourceSafe
+            // e.g. if prefs.xml or a Rules file isn't writable under SourceSafe
             try
             {
                 string filename = GetPrefsFilename();
                 Directory.CreateDirectory(Path.GetDirectoryName(filename));
                 mPrefsXml.Save(filename);
+
+                // Rules files are written only after prefs.xml has been saved.
+                ExportPrefsToCustomFiles(false);
             }
             catch
             {
@@ -196,9 +199,6 @@ namespace AllaTra
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return false;
             }
-
-            // Rules files are written only after prefs.xml has been saved.
-            ExportPrefsToCustomFiles(false);
 
             return true;
         }
