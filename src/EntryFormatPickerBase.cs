@@ -223,7 +223,6 @@ namespace AllaTra
             label.Size = new Size(mPanel.Width - (32 + indent), entryHeight);
             label.BackColor = SystemColors.Window;
             label.Padding = new Padding(6, 4, 0, 0); // helps align text nicely with radiobutton
-            label.Enabled = false; // so Doxy comments don't show as tooltips
 
             // The preview is RichLabel markup: headTag styles the name, s0tag the comment frame
             // and s1tag the entry text.

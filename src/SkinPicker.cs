@@ -175,7 +175,6 @@ namespace AllaTra
             comment.Size = new Size(this.mPanel.Width - (2 * 16 + exampleX), entryHeight);
             comment.BackColor = SystemColors.Window;
             comment.Padding = new Padding(6, 4, 0, 0);
-            comment.Enabled = false;
 
             comment.Text   = headTag + name + Environment.NewLine;
 
