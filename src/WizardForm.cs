@@ -419,7 +419,7 @@ namespace AllaTra
         public bool GetPrefBool(string cat, string prefName, bool defaultValue)
         {
             string result = GetPrefString(cat, prefName, "Default");
-            if(result.Length > 1)
+            if(result.Length > 0)
             {
                 result = result.Substring(0, 1).ToLower();
             }
