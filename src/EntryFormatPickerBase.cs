@@ -78,9 +78,11 @@ namespace AllaTra
             // The resource name depends on PrefBaseName, e.g.
             // "AllaTra.Resources.EntryFormatPickerData.xml" or
             // "AllaTra.Resources.GroupFormatPickerData.xml". It is reloaded on every activation.
-            Stream resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("AllaTra.Resources." + PrefBaseName + "FormatPickerData.xml");
-            mSkinDoc = new XmlDocument();
-            mSkinDoc.Load(resourceStream);
+            using(Stream resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("AllaTra.Resources." + PrefBaseName + "FormatPickerData.xml"))
+            {
+                mSkinDoc = new XmlDocument();
+                mSkinDoc.Load(resourceStream);
+            }
 
             SetTitles(wiz);
 
@@ -88,7 +90,11 @@ namespace AllaTra
             // top again.
             pos = new Point(6, 8);
 
-            font = new System.Drawing.Font("Arial", 10, FontStyle.Bold);
+            // Made once and shared by the entries of every rebuild.
+            if(font == null)
+            {
+                font = new System.Drawing.Font("Arial", 10, FontStyle.Bold);
+            }
 
             sepTop = wiz.GetPrefString("DocComment", "Separator", "////////////////////////////////////////////////////////////////////////////////////////////////////");
             sepBot = wiz.GetPrefString("DocComment", "SeparatorB", "////////////////////////////////////////////////////////////////////////////////////////////////////");
@@ -114,8 +120,12 @@ namespace AllaTra
                 int.TryParse(height, out entryHeight);
             }
 
-            // The list is rebuilt from scratch each time, so old entries are removed first.
-            mPanel.Controls.Clear();
+            // The list is rebuilt from scratch each time, so old entries are disposed first, which
+            // also removes them.
+            while(mPanel.Controls.Count > 0)
+            {
+                mPanel.Controls[0].Dispose();
+            }
 
             // AddEntry sets currentSelected when an entry matches the saved format. It sets
             // selectedButton to the first entry marked isDefault.

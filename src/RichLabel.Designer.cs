@@ -17,6 +17,14 @@ namespace AllaTra
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                // The brushes are shared, but each label makes its own fonts.
+                foreach (StyleEntry style in mStyleList)
+                {
+                    style.mFont.Dispose();
+                }
+            }
             base.Dispose(disposing);
         }
 

@@ -52,9 +52,11 @@ namespace AllaTra
             string[] names = Assembly.GetExecutingAssembly().GetManifestResourceNames();
             // The name must match the embedded resource exactly. GetManifestResourceStream returns
             // null when no resource matches.
-            Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("AllaTra.Resources.SkinPickerData.xml");
-            mSkinDoc = new XmlDocument();
-            mSkinDoc.Load(stream);
+            using(Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("AllaTra.Resources.SkinPickerData.xml"))
+            {
+                mSkinDoc = new XmlDocument();
+                mSkinDoc.Load(stream);
+            }
         }
 
         /// <summary>
@@ -96,7 +98,11 @@ namespace AllaTra
                 int.TryParse(tmp, out entryHeight);
             }
         
-            mPanel.Controls.Clear();
+            // Disposing an old entry also removes it from the panel.
+            while(mPanel.Controls.Count > 0)
+            {
+                mPanel.Controls[0].Dispose();
+            }
             currentSelected = false;
             selectedButton  = null;
             foreach(XmlNode node in mSkinDoc.DocumentElement.ChildNodes)

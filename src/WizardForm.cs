@@ -313,8 +313,10 @@ namespace AllaTra
             string regApp = string.Empty;
             try
             {
-                Microsoft.Win32.RegistryKey retKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Elrevan\ElrevanUtils");
-                regApp = retKey.GetValue(name).ToString();
+                using(Microsoft.Win32.RegistryKey retKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Elrevan\ElrevanUtils"))
+                {
+                    regApp = retKey.GetValue(name).ToString();
+                }
             }
             catch
             {
