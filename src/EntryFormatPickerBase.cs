@@ -73,8 +73,6 @@ namespace AllaTra
                 style = "JAVADOC"; // this could just have been stored as "Doxygen" and "@", but would have lost difference
             }
 
-            var names = Assembly.GetExecutingAssembly().GetManifestResourceNames();
-
             // The resource name depends on PrefBaseName, e.g.
             // "AllaTra.Resources.EntryFormatPickerData.xml" or
             // "AllaTra.Resources.GroupFormatPickerData.xml". It is reloaded on every activation.
@@ -367,7 +365,7 @@ namespace AllaTra
         /// </summary>
         void example_Click(object sender, EventArgs e)
         {
-            (((sender as Control).Tag as RadioButton)).Checked = true;
+            ((sender as Control).Tag as RadioButton).Checked = true;
         }
 
         /// <summary>

@@ -49,7 +49,6 @@ namespace AllaTra
         {
             InitializeComponent();
 
-            string[] names = Assembly.GetExecutingAssembly().GetManifestResourceNames();
             // The name must match the embedded resource exactly. GetManifestResourceStream returns
             // null when no resource matches.
             using(Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("AllaTra.Resources.SkinPickerData.xml"))
@@ -229,7 +228,7 @@ namespace AllaTra
             }
 
             // Only the first isDefault entry becomes the fallback.
-            if((selectedButton == null) & isDefault)
+            if((selectedButton == null) && isDefault)
             {
                 selectedButton = btn;
             }

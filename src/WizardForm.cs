@@ -517,7 +517,7 @@ namespace AllaTra
             XmlElement elem = GetPrefXml(cat, name);
             if(elem != null)
             {
-                XmlAttribute att = elem.Attributes["value"] as XmlAttribute;
+                XmlAttribute att = elem.Attributes["value"];
                 if(att != null)
                 {
                     result = att.Value;
