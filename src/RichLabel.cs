@@ -7,11 +7,6 @@ using System.Windows.Forms;
 
 namespace AllaTra
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Drawing;
-    using System.Windows.Forms;
-
     /// <summary>
     /// Pairs the font and brush that make up one style; RichLabel picks an entry by its index in
     /// mStyleList.
