@@ -18,7 +18,7 @@ namespace AllaTra
         private RichLabel mDocXmlExample;
         private RichLabel mDoxygenExample;
         private RichLabel mJavaDocExample;
-        private Label label1;
+        private Label mDescription;
         private ToolTip mToolTip;
 
         private System.ComponentModel.IContainer components;
@@ -152,7 +152,7 @@ namespace AllaTra
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CommentFormatPicker));
-            this.label1 = new System.Windows.Forms.Label();
+            this.mDescription = new System.Windows.Forms.Label();
             this.mFormatDocXml = new System.Windows.Forms.RadioButton();
             this.mFormatDoxygen = new System.Windows.Forms.RadioButton();
             this.mFormatJavaDoc = new System.Windows.Forms.RadioButton();
@@ -163,15 +163,15 @@ namespace AllaTra
             mTitle = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
-            // label1
+            // mDescription
             // 
-            this.label1.AutoSize = true;
-            this.label1.Font = new System.Drawing.Font("Arial", 9F);
-            this.label1.Location = new System.Drawing.Point(8, 46);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(614, 15);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "Please choose the core format for your documentation comments. Hover over each fo" +
+            this.mDescription.AutoSize = true;
+            this.mDescription.Font = new System.Drawing.Font("Arial", 9F);
+            this.mDescription.Location = new System.Drawing.Point(8, 46);
+            this.mDescription.Name = "mDescription";
+            this.mDescription.Size = new System.Drawing.Size(614, 15);
+            this.mDescription.TabIndex = 0;
+            this.mDescription.Text = "Please choose the core format for your documentation comments. Hover over each fo" +
     "rmat for more information.";
             // 
             // mFormatDocXml
@@ -270,7 +270,7 @@ namespace AllaTra
             this.Controls.Add(this.mFormatJavaDoc);
             this.Controls.Add(this.mFormatDoxygen);
             this.Controls.Add(this.mFormatDocXml);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.mDescription);
             this.Name = "CommentFormatPicker";
             this.Size = new System.Drawing.Size(750, 530);
             this.ResumeLayout(false);

@@ -33,7 +33,7 @@ namespace AllaTra
         {
             this.mTitle = new System.Windows.Forms.Label();
             this.mPanel = new System.Windows.Forms.Panel();
-            this.label2 = new System.Windows.Forms.Label();
+            this.mDescription = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // mTitle
@@ -58,21 +58,21 @@ namespace AllaTra
             this.mPanel.Size = new System.Drawing.Size(736, 454);
             this.mPanel.TabIndex = 1;
             // 
-            // label2
+            // mDescription
             // 
-            this.label2.AutoSize = true;
-            this.label2.Font = new System.Drawing.Font("Arial", 9F);
-            this.label2.Location = new System.Drawing.Point(8, 46);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(601, 15);
-            this.label2.TabIndex = 3;
-            this.label2.Text = "Please select a comment block border style (These settings can be fine-tuned in t" +
+            this.mDescription.AutoSize = true;
+            this.mDescription.Font = new System.Drawing.Font("Arial", 9F);
+            this.mDescription.Location = new System.Drawing.Point(8, 46);
+            this.mDescription.Name = "mDescription";
+            this.mDescription.Size = new System.Drawing.Size(601, 15);
+            this.mDescription.TabIndex = 3;
+            this.mDescription.Text = "Please select a comment block border style (These settings can be fine-tuned in t" +
                 "he Elrevan Options later)";
             // 
             // SkinPicker
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.mDescription);
             this.Controls.Add(this.mPanel);
             this.Controls.Add(this.mTitle);
             this.Name = "SkinPicker";
@@ -85,6 +85,6 @@ namespace AllaTra
 
         private System.Windows.Forms.Label mTitle;
         private System.Windows.Forms.Panel mPanel;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label mDescription;
     }
 }
