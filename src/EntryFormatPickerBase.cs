@@ -45,7 +45,7 @@ namespace AllaTra
 
         protected CheckBox mFormatSingleLineCheckBox;
 
-        private XmlDocument mSkinDoc;
+        private XmlDocument mFormatDoc;
 
         public EntryFormatPickerBase()
         {
@@ -78,8 +78,8 @@ namespace AllaTra
             // "AllaTra.Resources.GroupFormatPickerData.xml". It is reloaded on every activation.
             using(Stream resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("AllaTra.Resources." + PrefBaseName + "FormatPickerData.xml"))
             {
-                mSkinDoc = new XmlDocument();
-                mSkinDoc.Load(resourceStream);
+                mFormatDoc = new XmlDocument();
+                mFormatDoc.Load(resourceStream);
             }
 
             SetTitles(wiz);
@@ -112,7 +112,7 @@ namespace AllaTra
             // The root element of the resource may replace the default 140-pixel entry height with
             // an entryHeight attribute.
             entryHeight = 140;
-            string height = mSkinDoc.DocumentElement.GetAttribute("entryHeight");
+            string height = mFormatDoc.DocumentElement.GetAttribute("entryHeight");
             if(!String.IsNullOrEmpty(height))
             {
                 int.TryParse(height, out entryHeight);
@@ -130,7 +130,7 @@ namespace AllaTra
             currentSelected = false;
             selectedButton = null;
 
-            foreach(XmlNode fieldXml in mSkinDoc.DocumentElement.ChildNodes)
+            foreach(XmlNode fieldXml in mFormatDoc.DocumentElement.ChildNodes)
             {
                 XmlElement field = fieldXml as XmlElement;
 
@@ -176,7 +176,7 @@ namespace AllaTra
 
             if (!currentSelected)
             {
-                // current format is not in the skin data, so show it as custom ...
+                // current format is not in the format data, so show it as custom ...
                 if (!String.IsNullOrEmpty(currentTag) ||
                     !String.IsNullOrEmpty(currentNewline) ||
                     !String.IsNullOrEmpty(currentBody))

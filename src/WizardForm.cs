@@ -310,27 +310,27 @@ namespace AllaTra
         /// </summary>
         public static string ReadRegString(string name, string defaultVal, string blankPrefix)
         {
-            string regApp = string.Empty;
+            string regValue = string.Empty;
             try
             {
-                using(Microsoft.Win32.RegistryKey retKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Elrevan\ElrevanUtils"))
+                using(Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Elrevan\ElrevanUtils"))
                 {
-                    regApp = retKey.GetValue(name).ToString();
+                    regValue = key.GetValue(name).ToString();
                 }
             }
             catch
             {
             }
             
-            if(string.IsNullOrEmpty(regApp))
+            if(string.IsNullOrEmpty(regValue))
             {
                 return defaultVal;
             }
-            if(!string.IsNullOrEmpty(blankPrefix) && regApp.StartsWith(blankPrefix))
+            if(!string.IsNullOrEmpty(blankPrefix) && regValue.StartsWith(blankPrefix))
             {
                 return "";
             }
-            return regApp;
+            return regValue;
         }
     
         /// <summary>
